@@ -184,9 +184,6 @@ public class UpgradePopup : MonoBehaviour
                 SaveLoadStateGame.Instance().dataStateGame.upgradeGun(itemGun.id);
                 close();
                 itemGun.checkUpgradeBar();
-                // The coin branch saves before the tutorial flag is set and returns without saving
-                // again, unlike the gem branch.
-                ConfigGame.Save();
                 controlGunShop.changeGun(itemGun, afterBuy: true, reLoadPresentIndex: true);
                 if (!Prefs.Instance().isFirstEnterShopScreen())
                 {
@@ -196,6 +193,7 @@ public class UpgradePopup : MonoBehaviour
                     localPosition2.z = -3f;
                     upgradeBtn.localPosition = localPosition2;
                 }
+                ConfigGame.Save();
                 return;
             }
             SoundManager.Instance.soundBtnClick();
