@@ -24,28 +24,40 @@ while ((line = Console.ReadLine()) != null)
         Console.WriteLine(USAGE);
         continue;
     }
+    // As in the engine, a tap reaches only a button that is on screen; null stands for always.
+    (Component button, Action tap) = words[0] switch
+    {
+        "gun" => (shop.listItem[n - 1], shop.listItem[n - 1].click),
+        "buy" => (shop.buybtn.transform, shop.buyGun),
+        "ammo" => (shop.fullBulletObject.transform, shop.buyBullet),
+        "upgrade" => (shop.updateBtn.transform, shop.Upgrade),
+        "upgrade-ok" => (shop.upgradePopup.upgradeBtn, shop.upgradePopup.upgrade),
+        "upgrade-close" => (shop.upgradePopup, shop.upgradePopup.close),
+        "unlock" => (shop.unlockEarlyBtn.transform, shop.unlockEarly),
+        "unlock-ok" => (shop.unlockEarlyPopup, shop.unlockEarlyPopup.upgrade),
+        "unlock-close" => (shop.unlockEarlyPopup, shop.unlockEarlyPopup.close),
+        "box1" => (shop.gunBox1.transform.parent, shop.changeBoxActiveToFristBox),
+        "box2" => (shop.gunBox2.transform.parent, shop.changeBoxActiveToSecondBox),
+        "list" => (shop, () => shop.changePopup(n)),
+        "pointer" => (null, () => scene.pointer()?.click()),
+        "leave" => (null, () => shop.gameObject.SetActive(value: false)),
+        "enter" => (null, () => shop.gameObject.SetActive(value: true)),
+        _ => ((Component)null, (Action)null)
+    };
+    Console.WriteLine("> " + line.Trim());
+    if (tap == null)
+    {
+        Console.WriteLine(USAGE);
+        continue;
+    }
+    if (button != null && !ShopScene.shown(button))
+    {
+        Console.WriteLine("not on screen");
+        continue;
+    }
     // The cash shop is a billing screen that is not rebuilt: the next tap dismisses it.
     scene.cashShop.gameObject.SetActive(value: false);
-    Console.WriteLine("> " + line.Trim());
-    switch (words[0])
-    {
-        case "gun": shop.listItem[n - 1].click(); break;
-        case "buy": shop.buyGun(); break;
-        case "ammo": shop.buyBullet(); break;
-        case "upgrade": shop.Upgrade(); break;
-        case "upgrade-ok": shop.upgradePopup.upgrade(); break;
-        case "upgrade-close": shop.upgradePopup.close(); break;
-        case "unlock": shop.unlockEarly(); break;
-        case "unlock-ok": shop.unlockEarlyPopup.upgrade(); break;
-        case "unlock-close": shop.unlockEarlyPopup.close(); break;
-        case "box1": shop.changeBoxActiveToFristBox(); break;
-        case "box2": shop.changeBoxActiveToSecondBox(); break;
-        case "list": shop.changePopup(n); break;
-        case "pointer": scene.pointer()?.click(); break;
-        case "leave": shop.gameObject.SetActive(value: false); break;
-        case "enter": shop.gameObject.SetActive(value: true); break;
-        default: Console.WriteLine(USAGE); continue;
-    }
+    tap();
     print();
 }
 

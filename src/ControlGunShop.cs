@@ -315,7 +315,7 @@ public class ControlGunShop : MonoBehaviour
 
     /// <summary>
     /// Fills a bar from 0 to dest over about one second of frames. t can pass 1 by one frame's
-    /// delta, so the last width can go a little past dest.
+    /// delta, so the width is capped at dest.
     /// </summary>
     private System.Collections.IEnumerator changeDataBar(tk2dClippedSprite sprite, float dest)
     {
@@ -324,7 +324,7 @@ public class ControlGunShop : MonoBehaviour
         while (t <= 1f)
         {
             t += Time.deltaTime;
-            r.width = t * dest;
+            r.width = Mathf.Min(t, 1f) * dest;
             sprite.ClipRect = r;
             yield return null;
         }

@@ -61,7 +61,7 @@ public class UnlockEarlyPopup : MonoBehaviour
         while (t <= 1f)
         {
             t += Time.deltaTime;
-            r.width = t * dest;
+            r.width = Mathf.Min(t, 1f) * dest;
             sprite.ClipRect = r;
             yield return null;
         }

@@ -289,6 +289,14 @@ namespace UnityEngine
         }
     }
 
+    public static class Mathf
+    {
+        public static float Min(float a, float b)
+        {
+            return Math.Min(a, b);
+        }
+    }
+
     public static class Time
     {
         /// <summary>One frame at 60 frames a second.</summary>

@@ -35,8 +35,7 @@ public class ShopTests
 
     private static Dictionary<string, string> savedFile() => JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText("PlayerPrefs.json"));
 
-    /// <summary>A bar animated to stat / max may pass it by one frame's step.</summary>
-    private static void bar(float expected, tk2dClippedSprite sprite) => Assert.InRange(sprite.ClipRect.width, expected - 0.001f, expected * 1.02f + 0.001f);
+    private static void bar(float expected, tk2dClippedSprite sprite) => Assert.Equal(expected, sprite.ClipRect.width, 0.00001);
 
     private static string heldGun(ShopScene scene) => scene.shop.currentHeroBody.GetComponent<Spine.Unity.SkeletonAnimation>().skeleton.GetAttachment("gun");
 
