@@ -86,11 +86,7 @@ namespace UnityEngine
         }
     }
 
-    public class Behaviour : Component
-    {
-    }
-
-    public class MonoBehaviour : Behaviour
+    public class MonoBehaviour : Component
     {
         /// <summary>Runs the routine to its end at once, one Time.deltaTime per yield.</summary>
         public void StartCoroutine(IEnumerator routine)
@@ -375,7 +371,7 @@ namespace UnityEngine
     }
 
     /// <summary>There is no sound device: nothing is played.</summary>
-    public class AudioSource : Behaviour
+    public class AudioSource : Component
     {
         public void PlayOneShot(AudioClip clip)
         {
