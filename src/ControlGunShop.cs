@@ -356,9 +356,11 @@ public class ControlGunShop : MonoBehaviour
             }
             selectId = item.id;
             levelGun = 0;
-            // StopCoroutine by name does not stop coroutines started through
-            // StartCoroutine(IEnumerator), so bars already running keep going.
-            StopCoroutine("changeDataBar");
+            // Bars still running for the previous gun stop before the new ones start.
+            if (reLoadPresentIndex)
+            {
+                StopAllCoroutines();
+            }
             activeItemGun.setDeActiveGun();
             item.setActiveGun();
             updateMainViewGun(item, reLoadPresentIndex);

@@ -80,6 +80,7 @@ public class ItemGun : MonoBehaviour
         if (SaveLoadStateGame.Instance().dataStateGame.isGunIsBought(id))
         {
             int levelGun = SaveLoadStateGame.Instance().dataStateGame.getLevelGun(id);
+            upgradeGunLevelDisplay.gameObject.SetActive(value: true);
             if (levelGun < 3)
             {
                 if (levelGun == 0)

@@ -96,7 +96,8 @@ namespace UnityEngine
             }
         }
 
-        public void StopCoroutine(string methodName)
+        /// <summary>Routines have already run to their end, so none is left to stop.</summary>
+        public void StopAllCoroutines()
         {
         }
     }

@@ -128,6 +128,12 @@ public class ShopTests
         Assert.Equal((1, 900), (data.levelGun[0], data.coinNo));
         Assert.Equal(0.33f, shop.listItem[0].upgradeGunLevelDisplay.ClipRect.width);
         bar(0.25f, shop.damageS);
+        // A gun upgraded from level 0 while another is previewed shows its level bar again.
+        shop = open().shop;
+        shop.Upgrade();
+        shop.listItem[1].click();
+        shop.upgradePopup.upgrade();
+        Assert.True(shown(shop.listItem[0].upgradeGunLevelDisplay));
     }
 
     [Fact]
