@@ -109,9 +109,9 @@ public class ControlGunShop : MonoBehaviour
                 UnityEngine.Object.Destroy(currentHeroBody.gameObject);
             }
             // Hero ids are 1-based, so hero 1 maps to heroBodyList[0].
-            GameObject gameObject = UnityEngine.Object.Instantiate(heroBodyList[ConfigGame.getCurrentHeroId() - 1], heroBodyPos.transform.position, Quaternion.identity);
-            gameObject.transform.parent = heroBodyPos.transform.parent;
-            currentHeroBody = gameObject.GetComponent<HelpSpine>();
+            GameObject heroBody = UnityEngine.Object.Instantiate(heroBodyList[ConfigGame.getCurrentHeroId() - 1], heroBodyPos.transform.position, Quaternion.identity);
+            heroBody.transform.parent = heroBodyPos.transform.parent;
+            currentHeroBody = heroBody.GetComponent<HelpSpine>();
             listItem[selectId - 1].setActiveGun();
             // reLoadPresentIndex is true so the stat bars animate again on every visit.
             updateMainViewGun(listItem[selectId - 1], reLoadPresentIndex: true);
@@ -169,9 +169,9 @@ public class ControlGunShop : MonoBehaviour
         if (currentHeroBody == null)
         {
             selectId = ConfigGame.getCurrentGunIdSelect().id;
-            GameObject gameObject = UnityEngine.Object.Instantiate(heroBodyList[ConfigGame.getCurrentHeroId() - 1], heroBodyPos.transform.position, Quaternion.identity);
-            gameObject.transform.parent = heroBodyPos.transform.parent;
-            currentHeroBody = gameObject.GetComponent<HelpSpine>();
+            GameObject heroBody = UnityEngine.Object.Instantiate(heroBodyList[ConfigGame.getCurrentHeroId() - 1], heroBodyPos.transform.position, Quaternion.identity);
+            heroBody.transform.parent = heroBodyPos.transform.parent;
+            currentHeroBody = heroBody.GetComponent<HelpSpine>();
         }
         upgradePopup.gameObject.SetActive(value: false);
         unlockEarlyPopup.gameObject.SetActive(value: false);
@@ -189,14 +189,13 @@ public class ControlGunShop : MonoBehaviour
             localPosition.x = 0f;
             localPosition.y = 0f;
             firstEnterMapScreenOpacity.transform.localPosition = localPosition;
-            GameObject gameObject2 = UnityEngine.Object.Instantiate(Resources.Load("Pearl/pTut"), new Vector3(640f, 320f, -32f), Quaternion.identity) as GameObject;
-            gameObject2.transform.parent = parentTutor.transform;
-            Vector3 localPosition2 = gameObject2.transform.localPosition;
-            localPosition2.x = 0f;
-            localPosition2.y = 0f;
-            gameObject2.transform.localPosition = localPosition2;
-            pTutorAutoDestroy component2 = gameObject2.GetComponent<pTutorAutoDestroy>();
-            component2.regisTutor4(this);
+            GameObject pointer = UnityEngine.Object.Instantiate(Resources.Load("Pearl/pTut"), new Vector3(640f, 320f, -32f), Quaternion.identity) as GameObject;
+            pointer.transform.parent = parentTutor.transform;
+            Vector3 pointerPosition = pointer.transform.localPosition;
+            pointerPosition.x = 0f;
+            pointerPosition.y = 0f;
+            pointer.transform.localPosition = pointerPosition;
+            pointer.GetComponent<pTutorAutoDestroy>().regisTutor4(this);
         }
     }
 
@@ -217,7 +216,7 @@ public class ControlGunShop : MonoBehaviour
         SoundManager.Instance.soundBtnClick();
         if (!SaveLoadStateGame.Instance().dataStateGame.isGunIsBought(selectId))
         {
-            bool flag = false;
+            bool bought = false;
             ModelConfigGun dataGun = ControlConfigGun.getDataGun(selectId);
             if (activeItemGun.model.IsOnlyBuyGem)
             {
@@ -227,7 +226,7 @@ public class ControlGunShop : MonoBehaviour
                 {
                     ConfigGame.subGem(dataGun.getCostGem());
                     SaveLoadStateGame.Instance().dataStateGame.buyGun(selectId);
-                    flag = true;
+                    bought = true;
                 }
                 else
                 {
@@ -238,13 +237,13 @@ public class ControlGunShop : MonoBehaviour
             {
                 ConfigGame.subCoin(dataGun.getCostCoin());
                 SaveLoadStateGame.Instance().dataStateGame.buyGun(selectId);
-                flag = true;
+                bought = true;
             }
             else
             {
                 controlScript.changeToCashShopPopup.show(haveToShowDiamondShop: false);
             }
-            if (flag)
+            if (bought)
             {
                 SA.Analytics.Google.Manager.Client.SendEventHit("Gun", "buy", "gun " + dataGun.getName(), 1, false);
                 SaveLoadStateGame.Instance().dataStateGame.bulletContain[selectId - 1] = dataGun.getNumberBulletPerPackage();
@@ -278,20 +277,20 @@ public class ControlGunShop : MonoBehaviour
     {
         SoundManager.Instance.soundBtnClick();
         ModelConfigGun dataGun = ControlConfigGun.getDataGun(selectId);
-        bool flag = false;
+        bool bought = false;
         // Ammo is only sold for coins. Each purchase adds one pack, for example 30 held plus a
         // pack of 20 gives 50.
         if (SaveLoadStateGame.Instance().dataStateGame.coinNo >= activeItemGun.model.getPricePackBullet())
         {
             ConfigGame.subCoin(dataGun.getPricePackBullet());
             SaveLoadStateGame.Instance().dataStateGame.bulletContain[selectId - 1] += dataGun.getNumberBulletPerPackage();
-            flag = true;
+            bought = true;
         }
         else
         {
             controlScript.changeToCashShopPopup.show(haveToShowDiamondShop: false);
         }
-        if (flag)
+        if (bought)
         {
             changeGun(listItem[selectId - 1], afterBuy: true, reLoadPresentIndex: false);
             ConfigGame.Save();
@@ -493,8 +492,7 @@ public class ControlGunShop : MonoBehaviour
             fullBulletObject.SetActive(value: false);
         }
         // Refreshes the loadout markers on every item, since the slots may have changed.
-        int i = 0;
-        for (int num = listItem.GetLength(0); i < num; i++)
+        for (int i = 0; i < listItem.GetLength(0); i++)
         {
             listItem[i].checkIconSelect();
         }

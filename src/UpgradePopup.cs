@@ -102,14 +102,13 @@ public class UpgradePopup : MonoBehaviour
         // its centre.
         if (!Prefs.Instance().isFirstEnterShopScreen())
         {
-            GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("Pearl/pTut"), new Vector3(640f, 320f, -32f), Quaternion.identity) as GameObject;
-            gameObject.transform.parent = base.transform;
-            Vector3 localPosition = gameObject.transform.localPosition;
+            GameObject pointer = UnityEngine.Object.Instantiate(Resources.Load("Pearl/pTut"), new Vector3(640f, 320f, -32f), Quaternion.identity) as GameObject;
+            pointer.transform.parent = base.transform;
+            Vector3 localPosition = pointer.transform.localPosition;
             localPosition.x = 0f;
             localPosition.y = 267f;
-            gameObject.transform.localPosition = localPosition;
-            pTutorAutoDestroy component = gameObject.GetComponent<pTutorAutoDestroy>();
-            component.regisTutor5(this);
+            pointer.transform.localPosition = localPosition;
+            pointer.GetComponent<pTutorAutoDestroy>().regisTutor5(this);
         }
     }
 
@@ -189,9 +188,9 @@ public class UpgradePopup : MonoBehaviour
                 {
                     Prefs.Instance().setFirstEnterShopScreen();
                     UnityEngine.Object.Destroy(controlGunShop.firstEnterMapScreenOpacity);
-                    Vector3 localPosition2 = upgradeBtn.localPosition;
-                    localPosition2.z = -3f;
-                    upgradeBtn.localPosition = localPosition2;
+                    Vector3 localPosition = upgradeBtn.localPosition;
+                    localPosition.z = -3f;
+                    upgradeBtn.localPosition = localPosition;
                 }
                 ConfigGame.Save();
                 return;

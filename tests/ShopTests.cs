@@ -8,7 +8,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The jobs of shared/JOBS.md, one test each, then the rules they rest on. Each test lays out the
+/// The shop's features, one test each, then the rules they rest on. Each test lays out the
 /// shop as the start does and taps the handlers that the start routes to.
 /// </summary>
 public class ShopTests
